@@ -35,8 +35,14 @@ namespace DotNetBarToolboxRegister
       try
       {
         dte = new EnvDTE.DTEClass();
-        RegisterComponent(dte, unregisterOnly, dotnetbarPath, false, tabName);
-        dte.Quit();
+        try
+        {
+          RegisterComponent(dte, unregisterOnly, dotnetbarPath, false, tabName);
+        }
+        finally
+        {
+          dte.Quit();
+        }
         dte = null;
       }
       catch { }
@@ -46,8 +52,14 @@ namespace DotNetBarToolboxRegister
         {
           t = Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
           dte = Activator.CreateInstance(t) as EnvDTE.DTE;
-          RegisterComponent(dte, unregisterOnly, dotnetbarPath, false, tabName);
-          dte.Quit();
+          try
+          {
+            RegisterComponent(dte, unregisterOnly, dotnetbarPath, false, tabName);
+          }
+          finally
+          {
+            dte.Quit();
+          }
           dte = null;
         }
         catch { }
