@@ -47,11 +47,9 @@ namespace DotNetBarToolboxRegister
       }
       catch { }
       {
-        Type t;
         try
         {
-          t = Type.GetTypeFromProgID("VisualStudio.DTE.7.1");
-          dte = Activator.CreateInstance(t) as EnvDTE.DTE;
+          dte = Activator.CreateInstance(Type.GetTypeFromProgID("VisualStudio.DTE.7.1")) as EnvDTE.DTE;
           try
           {
             RegisterComponent(dte, unregisterOnly, dotnetbarPath, false, tabName);
